@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml.Serialization;
+using ZC_Word_Plugin.Module;
+
+namespace ZC_Word_Plugin.Classes
+{
+    class JsonParsor
+    {
+        /// <summary>
+        /// Turns a sequence of flat JSON objects into a table. Each key becomes a string column the
+        /// first time it is seen, and values are stored as text. An object lacking a key leaves
+        /// that cell DBNull. For {"a":"1","b":2} the table has columns a and b and one row "1",
+        /// "2".
+        /// </summary>
+        public static DataTable JsonParse(string rawJson)
+        {
+            DataTable dt = new DataTable();
+            Dictionary<string, string> dic = new Dictionary<string, string>();
+
+            StringBuilder tempLabel = new StringBuilder();
+            StringBuilder tempValue = new StringBuilder();
+
+            StringReader sr = new StringReader(rawJson);
+
+            int _currentChar = 0;
+
+            bool inString = false;
+            bool isKey = false;
+            bool fetchString = false;
+            bool fetchInt = false;
+            bool bolboolean = false;
+
+            // Read returns -1 at the end of input, which ends the loop.
+            while ((_currentChar = sr.Read()) >= 0)
+            {
+                if (!inString & (char)_currentChar == '{' & !fetchString)
+                {
+                    inString = true;
+                }
+                else if (!inString & (char)_currentChar == '}' & !fetchString)
+                {
+                    // A closing brace outside an object ends the whole parse, and any later text
+                    // is ignored.
+                    break;
+                }
+                else if (!inString & (char)_currentChar == ']' & !fetchString)
+                {
+                    continue;
+                }
+                else if (!inString & (char)_currentChar == ',')
+                {
+                    continue;
+                }
+                else if (inString)
+                {
+                    if (isKey)
+                    {
+                        // Only the digits 0–9 (codes 48–57) start a number, so a leading minus
+                        // sign is not taken as one.
+                        if (_currentChar >= 48 & _currentChar <= 57 & !fetchString)
+                        {
+                            fetchInt = true;
+                            tempValue.Append((char)_currentChar);
+                            continue;
+                        }
+                        // Values starting with t or f are read as booleans up to the next comma.
+                        if (!fetchString & ( _currentChar == 'f' || (char)_currentChar == 't'))
+                        {
+                            bolboolean = true;
+                            tempValue.Append((char)_currentChar);
+                            continue;
+                        }
+                        if (bolboolean &  (char)_currentChar != ',' )
+                        {
+                            tempValue.Append((char)_currentChar);
+                            continue;
+                        }
+                    }
+
+                    if (!fetchString)
+                    {
+                        if ((char)_currentChar == '"') fetchString = true;
+                         // An array inside an object drops the pending key and leaves object mode.
+                         // The next '{' starts a new row.
+                         if ((char)_currentChar == '[')
+                         {
+                             tempLabel.Length = 0;
+                             tempValue.Length = 0;
+                             inString = false;
+                             fetchString = false;
+                             isKey = false;
+                         }
+                         if ((char)_currentChar == ',' && (fetchInt || bolboolean))
+                         {
+                             if (!dt.Columns.Contains(tempLabel.ToString()))
+                                 dt.Columns.Add(tempLabel.ToString());
+                             // If a key repeats within one object, the first value is kept.
+                             if (!dic.ContainsKey(tempLabel.ToString()))
+                                 dic.Add(tempLabel.ToString(), tempValue.ToString());
+                             tempLabel.Length = 0;
+                             tempValue.Length = 0;
+                             isKey = false;
+                             fetchInt = false;
+                             bolboolean = false;
+                         }
+                         if ((char)_currentChar == '}' && (fetchInt || bolboolean))
+                         {
+                             if (!dt.Columns.Contains(tempLabel.ToString()))
+                                 dt.Columns.Add(tempLabel.ToString());
+                             if (!dic.ContainsKey(tempLabel.ToString()))
+                                 dic.Add(tempLabel.ToString(), tempValue.ToString());
+                             Dictionary<string, string>.KeyCollection keys = dic.Keys;
+                             DataRow dr = dt.NewRow();
+                             foreach (string key in keys)
+                             {
+                                 dr[key] = dic[key];
+                             }
+                             dt.Rows.Add(dr);
+                             dic.Clear();
+                             tempLabel.Length = 0;
+                             tempValue.Length = 0;
+                             isKey = false;
+                             inString = false;
+                         }
+                     }
+                    else
+                    {
+                        if (fetchString)
+                        {
+                            if ((char)_currentChar == '"')
+                            {
+                                fetchString = false;
+
+                                // Only the single character after a closing quote decides what the
+                                // string was: ':' makes it a key, and ',' or '}' ends a value. The
+                                // input must be compact, with no whitespace there.
+                                _currentChar = sr.Read(); //eating
+                               
+                                if ((char)_currentChar == ':')
+                                {
+                                    isKey = true;
+                                }
+                                 
+                                else if (isKey && (char)_currentChar == ',')
+                                {
+                                    if (!dt.Columns.Contains(tempLabel.ToString()))
+                                        dt.Columns.Add(tempLabel.ToString());
+                                    if (!dic.ContainsKey(tempLabel.ToString()))
+                                        dic.Add(tempLabel.ToString(), tempValue.ToString());
+                                    tempLabel.Length = 0;
+                                    tempValue.Length = 0;
+                                    isKey = false;
+                                }
+                                if (isKey && (char)_currentChar == '}')
+                                {
+                                    try
+                                    {
+                                        if (!dt.Columns.Contains(tempLabel.ToString()))
+                                            dt.Columns.Add(tempLabel.ToString());
+                                        if (!dic.ContainsKey(tempLabel.ToString()))
+                                            dic.Add(tempLabel.ToString(), tempValue.ToString());
+                                        Dictionary<string, string>.KeyCollection keys = dic.Keys;
+                                        DataRow dr = dt.NewRow();
+                                        foreach (string key in keys)
+                                        {
+                                            dr[key] = dic[key];
+                                        }
+                                        dt.Rows.Add(dr);
+                                        dic.Clear();
+                                        tempLabel.Length = 0;
+                                        tempValue.Length = 0;
+                                        isKey = false;
+                                        inString = false;
+
+                                    }
+                                    catch (Exception e)
+                                    {
+                                        // A row that fails to add is logged and skipped, and
+                                        // parsing goes on.
+                                        CommonModule.LogTheMessage(e.ToString(), "JsonParse", "", "");
+                                    }
+                                    continue;
+                                }
+                            }
+                            else
+                            {
+                                if (isKey)
+                                {
+                                    tempValue.Append((char)_currentChar);
+                                }
+                                else
+                                {
+                                    tempLabel.Append((char)_currentChar);
+                                }
+
+                            }
+                        }
+                    }
+                }
+            }
+            return dt;
+        }
+    }
+}

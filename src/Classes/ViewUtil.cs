@@ -1,0 +1,218 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using ZC_Word_Plugin.Module;
+using ZC_Word_Plugin.Classes;
+
+namespace ZC_Word_Plugin.Classes
+{
+    class ViewUtil
+    {
+   public static int StartIndex = 1;
+   public static int EndIndex = 10;
+   public static int RecordLength = 0;
+
+   public static Dictionary<string, string> col_dict = new Dictionary<string, string>();
+   public static Dictionary<string, string> rev_col_dict = new Dictionary<string, string>();
+   /// <summary>
+   /// getMetaInfo, getRecords and getSelectedRecords each replace this table, so getFields reads
+   /// whichever of them ran last.
+   /// </summary>
+   public static DataTable dataTable;
+        public static Hashtable getViews(string app)
+        {
+
+            CommonModule.selectedApp = app;
+            Hashtable viewList = new Hashtable();
+            try
+            {
+                StringBuilder makeUrl = new StringBuilder(CommonModule._EvdezaCreatorUrl);
+                makeUrl.Append("/api/json/" + app + "/formsandviews?");
+                StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
+                makeParam.Append("&scope=creatorapi&zc_ownername=" + CommonModule.EvdezaUserName);
+                string getViewList =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                // Removes the app name and the formCount and viewCount objects before the text is
+                // parsed into the views table.
+                getViewList = getViewList.Replace("\"" + app+ "\",", "");
+                Regex jsReg = new Regex(@"{""formCount"":\d+},");
+                getViewList = jsReg.Replace(getViewList, "");
+                jsReg = new Regex(@"{""viewCount"":\d+},");
+                getViewList = jsReg.Replace(getViewList, "");
+                // viewCount is set to 0 if "viewCount" is still in the text after that object has
+                // been removed.
+                if (getViewList.Contains("viewCount"))
+                    TableUtil.viewCount = 0;
+                else
+                    TableUtil.viewCount = 1;
+                byte[] byteArray = Encoding.UTF8.GetBytes(getViewList);
+                MemoryStream mtest = new MemoryStream(byteArray);
+                viewList = TableUtil.getViewsList(mtest);
+                mtest.Close();
+            }
+            catch (Exception e)
+            {
+                // On failure the caller gets an empty table, not null.
+                viewList.Clear();
+                CommonModule.LogTheMessage(e.ToString(),"getApplications","error","");
+            }
+            return viewList;
+        }
+
+   public static void getMetaInfo(string view)
+   {
+       try
+       {
+         StringBuilder makeUrl = new StringBuilder(CommonModule._EvdezaCreatorUrl);
+          makeUrl.Append("/api/" + CommonModule.EvdezaUserName + "/json/" + CommonModule.selectedApp + "/view/" + view + "/meta/");
+
+          StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
+          makeParam.Append("&scope=creatorapi");
+          string viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+          dataTable = JsonParsor.JsonParse(viewXml);
+          col_dict.Clear();
+          rev_col_dict.Clear();
+          // Rows with no label name are skipped. A repeated label or display name makes Add throw,
+          // which leaves both maps partly filled.
+          foreach (DataRow dr in dataTable.Rows)
+          {
+              if (dr["labelname"].ToString().Length > 0)
+              {
+                  col_dict.Add(dr["labelname"].ToString(), dr["displayname"].ToString());
+                  rev_col_dict.Add(dr["displayname"].ToString(), dr["labelname"].ToString());
+              }
+          }
+       }
+       catch(Exception e)
+       {
+          CommonModule.LogTheMessage(e.ToString(),"getMetaInfo","","");
+       }
+   
+   }
+
+
+
+        public static void getRecords(string view)
+        {
+            CommonModule.selectedView = view;
+            try
+            {
+                StringBuilder makeUrl = new StringBuilder(CommonModule._EvdezaCreatorUrl);
+                makeUrl.Append("/api/json/" + CommonModule.selectedApp + "/view/" + view + "?");
+
+                StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
+                makeParam.Append("&scope=creatorapi&zc_ownername=" + CommonModule.EvdezaUserName+"&raw=true");
+                
+                // Asks for ten records starting at StartIndex.
+                makeParam.Append("&startindex=" + StartIndex+ "&limit=" + 10);
+                string viewXml =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                byte[] byteArray = Encoding.UTF8.GetBytes(viewXml);
+                MemoryStream mtest = new MemoryStream(byteArray);
+
+                dataTable = JsonParsor.JsonParse(viewXml);
+            }
+            catch (Exception e)
+            {
+                CommonModule.LogTheMessage(e.ToString(),"getRecords","","");
+            }
+
+        }
+
+        /// <summary>
+        /// Runs the same search twice: first with no paging, to count every match into
+        /// RecordLength, then with paging, to load one page of ten into dataTable.
+        /// </summary>
+        public static void getSelectedRecords(string view, string searchString)
+        {
+            try
+            {
+                StringBuilder makeUrl = new StringBuilder(CommonModule._EvdezaCreatorUrl);
+                makeUrl.Append("/api/json/" + CommonModule.selectedApp + "/view/" + view + "?");
+
+                StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
+                makeParam.Append("&scope=creatorapi&zc_ownername=" + CommonModule.EvdezaUserName+"&raw=true");
+                ICollection keys = CommonModule.MyFieldTable.Values;
+                int count = keys.Count;
+                // A search string that is not a number keeps Int32.MaxValue here. A search for
+                // "42" over fields a and b gives (a.contains(42)||b.contains(42)||a==42||b==42).
+                decimal num = Int32.MaxValue;
+                // Only FormatException is caught here. Any other parse failure, including a null
+                // searchString, goes to the outer catch, and then no request is sent.
+                try
+                {
+                    num = Convert.ToDecimal(searchString.ToString());
+                }
+               catch (FormatException e) 
+                    {
+                       if (e.ToString().Equals("Input string was not in a correct format"))
+                        {
+                            num = Int32.MaxValue;
+                        }
+                    }
+                // An empty search string sends no criteria, so every record in the view is counted
+                // and paged.
+                if (searchString != "")
+                {
+                    makeParam.Append("&criteria=(");
+                    foreach (string field_key in keys)
+                    {
+                        makeParam.Append(field_key + ".contains(" + searchString + ")");
+                        // Every contains clause is followed by "||" because the equality clauses
+                        // come after them. The count stops a trailing "||" after the last one.
+                        makeParam.Append("||");
+                    }
+                    foreach (string field_key in keys)
+                    {
+                        count--;
+                        makeParam.Append(field_key + "==" + num);
+                        if (count > 0)
+                            makeParam.Append("||");
+                    }
+                    makeParam.Append(")");
+                }
+                string viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                byte[] byteArray = Encoding.UTF8.GetBytes(viewXml);
+                MemoryStream mtest = new MemoryStream(byteArray);
+                dataTable = JsonParsor.JsonParse(viewXml);
+                RecordLength = dataTable.Rows.Count;
+                // The paging parameters have to be added after the counting request, or
+                // RecordLength would count only one page.
+                makeParam.Append("&startindex=" + StartIndex + "&limit=" + 10);
+                viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                byteArray = Encoding.UTF8.GetBytes(viewXml);
+                mtest = new MemoryStream(byteArray);
+                dataTable = JsonParsor.JsonParse(viewXml);
+           }
+            catch(Exception e) 
+            {
+                CommonModule.LogTheMessage(e.ToString(),"getSelectedRecords","","");
+            }
+        }
+
+        public static Hashtable getFields()
+        {
+
+            Hashtable fieldList = new Hashtable();
+            try{
+            int i = 0;
+            foreach (DataColumn column in dataTable.Columns)
+            {
+                
+                // Keys are "0", "1", … in column order. If dataTable is null, the empty table is
+                // returned.
+                fieldList.Add(i + "", column.ColumnName);
+                i++;
+            }
+            }
+            catch(Exception e)
+            {
+                CommonModule.LogTheMessage(e.ToString(),"getFields","","");
+            }
+            return fieldList;
+
+        }
+    }
+}

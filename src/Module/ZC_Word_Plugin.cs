@@ -1,0 +1,274 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace ZC_Word_Plugin.Module
+{
+    class XMLUtil
+    {
+     
+        /// <summary>
+        /// Reads an XML reply and returns its application names keyed by position. On malformed XML
+        /// or a missing path, the error is logged and the table comes back with only the entries
+        /// added before the failure, which may be none.
+        /// </summary>
+        public static Hashtable getApplicationsList(string xmlString)
+        {
+            Hashtable AppHashTable = new Hashtable();
+            try
+            {
+                System.Xml.XmlDocument doc1 = new System.Xml.XmlDocument();
+                // With no resolver, the parser fetches no external DTDs or entities while it loads
+                // the server reply.
+                doc1.XmlResolver = null;
+                doc1.LoadXml(xmlString);
+                System.Xml.XmlNode AppOwner = doc1.DocumentElement.SelectSingleNode("/response/result/application_owner");
+                System.Xml.XmlNode result = doc1.DocumentElement.SelectSingleNode("/response/result/application_list/applications");
+                int applicationno = 1;
+                // If the applications node is absent, SelectSingleNode returns null and this loop
+                // throws into the catch, so the result is an empty table rather than an exception.
+                foreach (System.Xml.XmlNode application in result.ChildNodes)
+                {
+                    foreach (System.Xml.XmlNode item in application)
+                    {
+                        if (item.Name == "application_name")
+                        {
+                            // Keys run "app1", "app2", … in document order, so the key reflects
+                            // position and not the application itself. The first three names
+                            // become app1, app2 and app3.
+                            AppHashTable.Add("app" + applicationno, item.InnerText);
+                            applicationno++;
+                        }
+                    }
+                }
+                doc1 = null;
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), " getSingleElementValue == ", "error", "");
+            }
+            return AppHashTable;
+        }
+
+        /// <summary>
+        /// Reads an XML reply listing forms and returns their names keyed by position. Failures are
+        /// logged and never rethrown.
+        /// </summary>
+        public static Hashtable getFormsList(string xmlString)
+        {
+            Hashtable formHashTable = new Hashtable();
+            try
+            {
+                System.Xml.XmlDocument doc2 = new System.Xml.XmlDocument();
+                doc2.XmlResolver = null;
+                doc2.LoadXml(xmlString);
+                // The entire reply is written to the log before it is parsed.
+                CommonModule.LogTheMessage(doc2.InnerXml.ToString(), "getFormsList","","");
+                System.Xml.XmlNode forms = doc2.DocumentElement.SelectSingleNode("/response/application/formlist");
+                int formNo = 1;
+                foreach (System.Xml.XmlNode form in forms.ChildNodes)
+                {
+                    foreach (System.Xml.XmlNode item in form)
+                    {
+                        if (item.Name == "application_name")
+                        {
+                            // This collects "application_name" children under each form, with keys
+                            // "app1", "app2", … in the same way as the application list.
+                            formHashTable.Add("app" + formNo, item.InnerText);
+                            formNo++;
+                        }
+                    }
+                }
+                doc2 = null;
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), " getSingleElementValue == ", "error", "");
+            }
+            return formHashTable;
+        }
+        internal static System.Xml.XmlNode AddChild(System.Xml.XmlDocument xmlDoc, System.Xml.XmlElement xmlParentNode, string sNodeName, string sValue)
+        {
+            System.Xml.XmlElement nodeObj = null;
+            System.Xml.XmlNode txtNode = null;
+            //create the new element
+            nodeObj = xmlDoc.CreateElement(sNodeName);
+            //create the text node
+            txtNode = xmlDoc.CreateTextNode(sValue);
+            //add the text node to the new element
+            nodeObj.AppendChild(txtNode);
+            //append the new node to the end of the passed parent node
+            return xmlParentNode.AppendChild(nodeObj);
+        }
+
+        /// <summary>
+        /// The value is wrapped in CDATA so that markup characters are kept without being escaped
+        /// as entities.
+        /// </summary>
+        public static System.Xml.XmlNode AddCDATAChild(ref System.Xml.XmlDocument xmlDoc, ref System.Xml.XmlElement xmlParentNode, string sNodeName, string sValue)
+        {
+            System.Xml.XmlElement nodeObj = null;
+            System.Xml.XmlCDataSection cDataObj = null;
+            //create the new element
+            nodeObj = xmlDoc.CreateElement(sNodeName);
+            //create the CDATA section
+            cDataObj = xmlDoc.CreateCDataSection(sValue);
+            //add the CDATA section to the new element
+            nodeObj.AppendChild(cDataObj);
+            //append the new node to the end of the passed parent node
+            return xmlParentNode.AppendChild(nodeObj);
+        }
+
+        internal static void AddAttrib(System.Xml.XmlDocument xmlDoc, System.Xml.XmlNode xmlParentNode, string sNodeName, string sValue)
+        {
+            System.Xml.XmlAttribute atrObj = null;
+            //create the new attribute
+            atrObj = xmlDoc.CreateAttribute(sNodeName);
+            //set the value
+            atrObj.Value = sValue;
+            //create the attrib on the  parent
+            xmlParentNode.Attributes.Append(atrObj);
+        }
+        public static void AddAttrib(ref System.Xml.XmlDocument xmlDoc, ref System.Xml.XmlElement xmlParentNode, string sNodeName, string sValue)
+        {
+            System.Xml.XmlAttribute atrObj = null;
+            //create the new attribute
+            atrObj = xmlDoc.CreateAttribute(sNodeName);
+            //set the value
+            atrObj.Value = sValue;
+            //create the attrib on the  parent
+            xmlParentNode.Attributes.Append(atrObj);
+        }
+
+        public static System.Xml.XmlNode AddChild(ref System.Xml.XmlDocument xmlDoc, ref System.Xml.XmlNode xmlParentNode, string sNodeName, string sValue)
+        {
+            System.Xml.XmlElement nodeObj = null;
+            System.Xml.XmlNode txtNode = null;
+            //create the new element
+            nodeObj = xmlDoc.CreateElement(sNodeName);
+            //create the text node
+            txtNode = xmlDoc.CreateTextNode(sValue);
+            //add the text node to the new element
+            nodeObj.AppendChild(txtNode);
+            //append the new node to the end of the passed parent node
+            return xmlParentNode.AppendChild(nodeObj);
+        }
+        /// <summary>
+        /// Builds a document holding a utf-8 XML declaration followed by a single empty root
+        /// element, which the AddChild and AddAttrib helpers then fill.
+        /// </summary>
+        public static System.Xml.XmlDocument createRoot(string rootName)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            try
+            {
+                System.Xml.XmlDeclaration xmldecl;
+                xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
+                System.Xml.XmlElement root = doc.CreateElement(rootName);
+                // DocumentElement is still null here, so InsertBefore places the declaration as
+                // the first child, ahead of the root appended next.
+                doc.InsertBefore(xmldecl, doc.DocumentElement);
+                doc.AppendChild(root);
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), "createRoot", "error", "");
+
+            }
+            return doc;
+        }
+        internal static System.Xml.XmlNode AddChild(System.Xml.XmlDocument xmlDocObj, System.Xml.XmlNode xmlNodeObj, string sNodeName, string sValue)
+        {
+            System.Xml.XmlElement elementObj = null;
+            System.Xml.XmlNode txtNode = null;
+            //create the new element
+            elementObj = xmlDocObj.CreateElement(sNodeName);
+            //create the text node
+            txtNode = xmlDocObj.CreateTextNode(sValue);
+            //add the text node to the new element
+            elementObj.AppendChild(txtNode);
+            //append the new node to the end of the passed parent node
+            return xmlNodeObj.AppendChild(elementObj);
+        }
+    }
+}
+namespace ZC_Word_Plugin.Module
+{
+    class TableUtil
+    {
+        /// <summary>
+        /// These counters are shared by all callers because they are static, not per instance.
+        /// </summary>
+        public static int formCount = 1;
+        public static int viewCount = 1;
+
+        /// <summary>
+        /// Deserializes a JSON reply and returns a table mapping link name to application name. As
+        /// a side effect, it stores the application owner in CommonModule.EvdezaUserName.
+        /// </summary>
+        public static Hashtable getApplicationList(System.IO.MemoryStream stream)
+        {
+            Hashtable Apphash = new Hashtable();
+            try
+            {
+                System.Runtime.Serialization.Json.DataContractJsonSerializer ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Response));
+                // "as" yields null on a type mismatch, and the next line's dereference then lands
+                // in the catch.
+                Response rootObject = ser.ReadObject(stream) as Response;
+                CommonModule.EvdezaUserName = rootObject.result.application_owner;
+                
+                foreach (Application application in rootObject.result.application_list.applications)
+                {
+                    foreach (AppDetails control in application.application)
+                    {                       
+                          // Keys are link names and values are display names; a repeated link name
+                          // makes Add throw, which the catch logs, and the caller gets a partial
+                          // table.
+                          Apphash.Add(control.link_name, control.application_name);
+                    }                    
+                }
+
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), "getApplicationList", "", "");
+            }
+            return Apphash;
+        }
+              
+
+        /// <summary>
+        /// Deserializes a JSON reply and returns a table mapping component name to display name for
+        /// every view under each application.
+        /// </summary>
+        public static Hashtable getViewsList(System.IO.MemoryStream stream)
+        {
+            Hashtable viewhash = new Hashtable();
+            try
+            {
+                System.Runtime.Serialization.Json.DataContractJsonSerializer ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Response2));
+
+                Response2 rootObject = ser.ReadObject(stream) as Response2;
+                // The static counter gates the whole loop. When it is zero, an empty table is
+                // returned even if the reply holds views.
+                if (viewCount != 0)
+                {
+                    foreach (FormAndView application in rootObject.applicationname)
+                    {
+                        foreach (ViewDetail view in application.viewList)
+                        {
+                            // A repeated component name throws, and the catch leaves the table
+                            // with only the entries added before it.
+                            viewhash.Add(view.componentname, view.displayname);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), "", "", "");
+            }
+            return viewhash;
+        }
+    }
+}
