@@ -96,11 +96,11 @@ namespace ZC_Word_Plugin{
     /// <param name="CTPFactoryInst">CTPFactory Object</param>   
     public void CTPFactoryAvailable(ICTPFactory CTPFactoryInst)    {
       try{
-        MyUserControl = new MailMergeUserControl();
         myFactory = CTPFactoryInst;
         // The ProgID must match MailMergeUserControl's full type name. The second argument is the
         // pane title.
         CTP = CTPFactoryInst.CreateCTP("ZC_Word_Plugin.Classes.MailMergeUserControl", "Evdeza Creator-Mail Merge", Type.Missing);
+        MyUserControl = (MailMergeUserControl)CTP.ContentControl;
         CTP.Width = 223;  
       }catch (Exception ex){
          // On failure the error is only logged and CTP can stay null.

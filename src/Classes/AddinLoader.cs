@@ -29,6 +29,39 @@ namespace ZC_Word_Plugin.Classes
         }
 
         /// <summary>
+        /// Builds the popup with its five buttons, hooks each button to its handler and sets the
+        /// enabled states for the current login.
+        /// </summary>
+        public void load()
+        {
+            try
+            {
+                EvdezaCreatorToolBar = addToolBar();
+                signinCommandButton = AddButton(Properties.Resources.SignIn, "SignIn", EvdezaCreatorToolBar);
+                signoutCommandButton = AddButton(Properties.Resources.SignOut, "SignOut", EvdezaCreatorToolBar);
+                Show_Hide = AddButton(Properties.Resources.ShowHide, "ShowHide", EvdezaCreatorToolBar);
+                Proxy = AddButton(Properties.Resources.ProxySettings, "ProxySettings", EvdezaCreatorToolBar);
+                AboutButton = AddButton(Properties.Resources.About, "About", EvdezaCreatorToolBar);
+                // AddButton gives null for a button it could not add, so each is checked first.
+                if (signinCommandButton != null)
+                    signinCommandButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(signin_Click);
+                if (signoutCommandButton != null)
+                    signoutCommandButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(signout_Click);
+                if (Show_Hide != null)
+                    Show_Hide.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Show_Hide_Click);
+                if (Proxy != null)
+                    Proxy.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Proxy_Click);
+                if (AboutButton != null)
+                    AboutButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(AboutButton_Click);
+                refreshToolBar();
+            }
+            catch (Exception ex)
+            {
+                CommonModule.LogTheMessage(ex.ToString(), "load", "error", "");
+            }
+        }
+
+        /// <summary>
         /// The form is modeless, and each click opens a new instance with notValid left false.
         /// </summary>
         private void Proxy_Click(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)

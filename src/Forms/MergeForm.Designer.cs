@@ -459,7 +459,6 @@ namespace ZC_Word_Plugin.Forms
                 var checkBoxColumn = new DataGridViewCheckBoxColumn();
                 checkBoxColumn.TrueValue = true;
                 checkBoxColumn.FalseValue = false;
-                checkBoxColumn.Selected = false;
                 chk.Name = "CheckBoxHeader";
                 chk.Size = new Size(18, 18);
                 chk.BackColor = Color.LightGray;

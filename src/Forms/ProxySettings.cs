@@ -118,7 +118,7 @@ namespace ZC_Word_Plugin.Forms
                 LabelUpdateAlert.Visible = true;
                 // DoEvents lets the alert paint before the UI thread sleeps for one second. The
                 // form is unresponsive during that second.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(1000);
                 LabelUpdateAlert.Visible = false;
             }

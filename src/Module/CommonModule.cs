@@ -49,7 +49,7 @@ namespace ZC_Word_Plugin.Module
         /// Returns true if the line was written. method must not be null, since it is compared with
         /// Equals. A failure shows a message box instead, because logging itself failed.
         /// </summary>
-        public static bool LogTheMessage(string message, string method, string state, string ErrInfo)
+        public static bool LogTheMessage(string message, string method = "", string state = "", string ErrInfo = "")
         {
             bool retVal = false;
             StreamWriter writer = null;
