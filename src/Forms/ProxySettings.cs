@@ -112,6 +112,7 @@ namespace ZC_Word_Plugin.Forms
                 {
                     strOutput = "";
                     CommonModule.loadAppConf("ProxySettings", strOutput);
+                    CommonModule.setAppConf();
                 }
                 LabelUpdateAlert.ForeColor = System.Drawing.Color.Green;
                 LabelUpdateAlert.Text = Properties.Resources.UpdatedSuccessfully;

@@ -226,7 +226,7 @@ namespace ZC_Word_Plugin.Module
                 Crypt crypt = new Crypt();
                 if (!CommonModule.ProxySetting.Equals(""))
                 {
-                    CommonModule.ProxySetting = crypt.Decrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "@1B2c3D4e5F6g7H8", 256);
+                    CommonModule.ProxySetting = crypt.Decrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                 }
                 CommonModule.LogTheMessage("Proxy settings loaded", "SetProxy", "proxyinfo", "");
                 string[] proxySplitter = CommonModule.ProxySetting.Split('|');
@@ -246,7 +246,7 @@ namespace ZC_Word_Plugin.Module
                     MyProxy.Credentials = new NetworkCredential(user, password, adressedomain);
                     // The setting is written back encrypted so that the next call can decrypt it
                     // again.
-                    CommonModule.ProxySetting = crypt.Encrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "@1B2c3D4e5F6g7H8", 256);
+                    CommonModule.ProxySetting = crypt.Encrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                 }
                 else
                 {
