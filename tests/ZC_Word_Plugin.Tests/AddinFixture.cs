@@ -54,7 +54,8 @@ namespace ZC_Word_Plugin.Tests
 
         public string SettingsFile { get { return Path.Combine(Folder, CommonModule._LogFolder, "OfficePluginConf.xml"); } }
 
-        public MailMergeUserControl Pane { get { return Connect.MyUserControl; } }
+        /// <summary>The control the user sees in the task pane.</summary>
+        public MailMergeUserControl Pane { get { return (MailMergeUserControl)Connect.CTP.ContentControl; } }
 
         public CommandBarButton Button(string caption)
         {

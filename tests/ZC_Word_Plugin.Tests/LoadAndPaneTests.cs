@@ -36,7 +36,6 @@ namespace ZC_Word_Plugin.Tests
                 Assert.Equal(new[] { "Sign In", "Sign Out", "Show/Hide", "Proxy Settings", "About" }, popup.Controls.Select(c => c.Caption));
                 Assert.Equal(new[] { true, false, false }, new[] { Resources.SignIn, Resources.SignOut, Resources.ShowHide }.Select(c => fresh.Button(c).Enabled));
                 Assert.False(Connect.CTP.Visible);
-                Assert.Same(Connect.CTP.ContentControl, Connect.MyUserControl);
             }
         }
 

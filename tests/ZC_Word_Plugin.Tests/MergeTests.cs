@@ -22,7 +22,7 @@ namespace ZC_Word_Plugin.Tests
             addin.Word.ActiveDocument.Text += " from ";
             addin.Word.ActiveDocument.Caret = addin.Word.ActiveDocument.Text.Length;
             AddinFixture.Find<ListBox>(addin.Pane, "ListBoxFields").SelectedItem = "City";
-            AddinFixture.Find<Button>(addin.Pane, "ButtonStartMerge").PerformClick();
+            Dialogs.Answer(() => AddinFixture.Find<Button>(addin.Pane, "ButtonStartMerge").PerformClick());
             merge = Application.OpenForms.OfType<MergeForm>().Single();
         }
 
