@@ -280,6 +280,7 @@ namespace ZC_Word_Plugin.Forms
             dataGridViewCellStyle4.WrapMode = DataGridViewTriState.True;
             this.DataGridViewRecords.RowHeadersDefaultCellStyle = dataGridViewCellStyle4;
             this.DataGridViewRecords.RowHeadersVisible = false;
+            this.DataGridViewRecords.RowTemplate.Height = 30;
             this.DataGridViewRecords.SelectionMode = DataGridViewSelectionMode.CellSelect;
             this.DataGridViewRecords.Size = new Size(681, 340);
             this.DataGridViewRecords.TabIndex = 12;
@@ -581,6 +582,7 @@ namespace ZC_Word_Plugin.Forms
                 {
                     DataGridViewColumn col = (DataGridViewColumn)DataGridViewRecords.Columns[0].Clone();
                     DataGridViewRecords.Columns.Remove(DataGridViewRecords.Columns[0]);
+                    this.DataGridViewRecords.CellValueChanged -= new DataGridViewCellEventHandler(this.DataGridViewRecords_CellValueChanged);
 
                     foreach (DataRow row in ZC_Word_Plugin.Classes.ViewUtil.dataTable.Rows)
                     {
@@ -593,6 +595,7 @@ namespace ZC_Word_Plugin.Forms
                     {
                         this.DataGridViewRecords.Rows[i].Cells[0].Value = IDTable.ContainsKey(this.DataGridViewRecords.Rows[i].Cells["ID"].Value.ToString());
                     }
+                    this.DataGridViewRecords.CellValueChanged += new DataGridViewCellEventHandler(this.DataGridViewRecords_CellValueChanged);
 
                 }
                 else

@@ -42,14 +42,14 @@ namespace ZC_Word_Plugin.Forms
                 {
                     Crypt c = new Crypt();
                     // These arguments must match the Encrypt call in ButtonSave_Click exactly, or
-                    // stored settings cannot be read. ProxySetting is overwritten with the
-                    // decrypted text.
-                    CommonModule.ProxySetting = c.Decrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
+                    // stored settings cannot be read. ProxySetting stays encrypted, as SetProxy
+                    // reads it.
+                    string proxySetting = c.Decrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                     char[] delimiter = { '|' };
                     // The stored format is "True|host|user|password|port|domain|". For example,
                     // "True|px|bob|pw|8080|CORP|" splits into seven parts, with split[5]="CORP"
                     // and split[6]="". A '|' inside any field shifts every later field.
-                    var split = CommonModule.ProxySetting.Split(delimiter);
+                    var split = proxySetting.Split(delimiter);
                     if (split[0].Equals("True"))
                     {
                         // Setting Checked raises CheckedChanged, which enables the input fields

@@ -116,6 +116,19 @@ namespace ZC_Word_Plugin.Tests
         }
 
         [Fact]
+        public void RecordsTickedAcrossPagesAndASearchAreMergedOnceEach()
+        {
+            merge.DataGridViewRecords.Rows[0].Cells[0].Value = true;
+            merge.bindingNavigator.Items["bindingNavigatorMoveNextItem"].PerformClick();
+            merge.DataGridViewRecords.Rows[0].Cells[0].Value = true;
+            merge.bindingNavigator.Items["bindingNavigatorMovePreviousItem"].PerformClick();
+            Search("Carla");
+            merge.DataGridViewRecords.Rows[0].Cells[0].Value = true;
+            Merge();
+            Assert.Equal("Alice Adams from Austin\fKim Kato from Kansas City\fCarla Cruz from Chicago", addin.Word.Documents.Single().Text);
+        }
+
+        [Fact]
         public void SplitDocumentLeavesOneDocumentAPage()
         {
             MergeForm.split = true;

@@ -60,6 +60,15 @@ namespace ZC_Word_Plugin.Tests
         }
 
         [Fact]
+        public void ASavedProxyIsStillAppliedAfterTheDialogIsCancelled()
+        {
+            Save(true);
+            AddinFixture.Find<Button>(Open(), "ButtonCancel").PerformClick();
+            Request();
+            Assert.Equal(new System.Uri("http://proxy.example.com:3128/"), AccessCreator.MyProxy.Address);
+        }
+
+        [Fact]
         public void SwitchingTheProxyOffStopsIt()
         {
             Save(true);
