@@ -151,7 +151,7 @@ namespace ZC_Word_Plugin.Forms
             // bindingNavigator
             // 
             this.bindingNavigator.AddNewItem = null;
-            this.bindingNavigator.CountItem = this.bindingNavigatorCountItem;
+            this.bindingNavigator.CountItem = null;
             this.bindingNavigator.DeleteItem = null;
             this.bindingNavigator.Dock = DockStyle.None;
             this.bindingNavigator.GripStyle = ToolStripGripStyle.Hidden;

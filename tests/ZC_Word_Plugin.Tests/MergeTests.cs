@@ -60,6 +60,7 @@ namespace ZC_Word_Plugin.Tests
             merge.bindingNavigator.Items["bindingNavigatorMovePreviousItem"].PerformClick();
             Assert.Equal("Alice Adams", Names()[0]);
             Assert.Equal(10, Names().Count);
+            Assert.Equal(" of 12", Count);
         }
 
         [Fact]
