@@ -12,8 +12,8 @@ namespace ZC_Word_Plugin.Classes
     {
         /// <summary>
         /// Turns a sequence of flat JSON objects into a table. Each key becomes a string column the
-        /// first time it is seen, and values are stored as text. An object lacking a key leaves
-        /// that cell DBNull. For {"a":"1","b":2} the table has columns a and b and one row "1",
+        /// first time it is seen, and values are stored as text. An object lacking a key, or
+        /// holding null for it, leaves that cell DBNull. For {"a":"1","b":2} the table has columns a and b and one row "1",
         /// "2".
         /// </summary>
         public static DataTable JsonParse(string rawJson)
@@ -59,22 +59,23 @@ namespace ZC_Word_Plugin.Classes
                 {
                     if (isKey)
                     {
-                        // Only the digits 0–9 (codes 48–57) start a number, so a leading minus
-                        // sign is not taken as one.
-                        if (_currentChar >= 48 & _currentChar <= 57 & !fetchString)
+                        // A digit 0–9 (codes 48–57) or a minus sign starts a number, which runs up
+                        // to the next comma or closing brace, with its sign, point and exponent.
+                        if ((_currentChar >= 48 & _currentChar <= 57 | _currentChar == '-' | fetchInt & _currentChar != ',' & _currentChar != '}') & !fetchString)
                         {
                             fetchInt = true;
                             tempValue.Append((char)_currentChar);
                             continue;
                         }
-                        // Values starting with t or f are read as booleans up to the next comma.
-                        if (!fetchString & ( _currentChar == 'f' || (char)_currentChar == 't'))
+                        // Values starting with t, f or n are read as true, false or null up to the
+                        // next comma or closing brace. A null leaves its cell DBNull.
+                        if (!fetchString & ( _currentChar == 'f' || (char)_currentChar == 't' || (char)_currentChar == 'n'))
                         {
                             bolboolean = true;
                             tempValue.Append((char)_currentChar);
                             continue;
                         }
-                        if (bolboolean &  (char)_currentChar != ',' )
+                        if (bolboolean &  (char)_currentChar != ',' & (char)_currentChar != '}')
                         {
                             tempValue.Append((char)_currentChar);
                             continue;
@@ -99,7 +100,7 @@ namespace ZC_Word_Plugin.Classes
                              if (!dt.Columns.Contains(tempLabel.ToString()))
                                  dt.Columns.Add(tempLabel.ToString());
                              // If a key repeats within one object, the first value is kept.
-                             if (!dic.ContainsKey(tempLabel.ToString()))
+                             if (!dic.ContainsKey(tempLabel.ToString()) && tempValue.ToString() != "null")
                                  dic.Add(tempLabel.ToString(), tempValue.ToString());
                              tempLabel.Length = 0;
                              tempValue.Length = 0;
@@ -111,7 +112,7 @@ namespace ZC_Word_Plugin.Classes
                          {
                              if (!dt.Columns.Contains(tempLabel.ToString()))
                                  dt.Columns.Add(tempLabel.ToString());
-                             if (!dic.ContainsKey(tempLabel.ToString()))
+                             if (!dic.ContainsKey(tempLabel.ToString()) && tempValue.ToString() != "null")
                                  dic.Add(tempLabel.ToString(), tempValue.ToString());
                              Dictionary<string, string>.KeyCollection keys = dic.Keys;
                              DataRow dr = dt.NewRow();
@@ -125,6 +126,8 @@ namespace ZC_Word_Plugin.Classes
                              tempValue.Length = 0;
                              isKey = false;
                              inString = false;
+                             fetchInt = false;
+                             bolboolean = false;
                          }
                      }
                     else
@@ -188,6 +191,21 @@ namespace ZC_Word_Plugin.Classes
                             }
                             else
                             {
+                                // A backslash escapes the next character: \" and \\ stand for
+                                // themselves, \n and the like for a control character, and \uXXXX
+                                // for the character with that code.
+                                if ((char)_currentChar == '\\')
+                                {
+                                    _currentChar = sr.Read();
+                                    if ((char)_currentChar == 'u')
+                                    {
+                                        char[] code = new char[4];
+                                        sr.Read(code, 0, 4);
+                                        _currentChar = Convert.ToInt32(new string(code), 16);
+                                    }
+                                    else if ("bfnrt".IndexOf((char)_currentChar) >= 0)
+                                        _currentChar = "\b\f\n\r\t"["bfnrt".IndexOf((char)_currentChar)];
+                                }
                                 if (isKey)
                                 {
                                     tempValue.Append((char)_currentChar);

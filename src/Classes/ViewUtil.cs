@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using ZC_Word_Plugin.Module;
 using ZC_Word_Plugin.Classes;
 
@@ -75,14 +76,14 @@ namespace ZC_Word_Plugin.Classes
           dataTable = JsonParsor.JsonParse(viewXml);
           col_dict.Clear();
           rev_col_dict.Clear();
-          // Rows with no label name are skipped. A repeated label or display name makes Add throw,
-          // which leaves both maps partly filled.
+          // Rows with no label name are skipped. A repeated label or display name keeps the last
+          // row's mapping.
           foreach (DataRow dr in dataTable.Rows)
           {
               if (dr["labelname"].ToString().Length > 0)
               {
-                  col_dict.Add(dr["labelname"].ToString(), dr["displayname"].ToString());
-                  rev_col_dict.Add(dr["displayname"].ToString(), dr["labelname"].ToString());
+                  col_dict[dr["labelname"].ToString()] = dr["displayname"].ToString();
+                  rev_col_dict[dr["displayname"].ToString()] = dr["labelname"].ToString();
               }
           }
        }
@@ -116,6 +117,8 @@ namespace ZC_Word_Plugin.Classes
             }
             catch (Exception e)
             {
+                // An empty table, so that no earlier report's records stand for this one.
+                dataTable = new DataTable();
                 CommonModule.LogTheMessage(e.ToString(),"getRecords","","");
             }
 
@@ -153,13 +156,14 @@ namespace ZC_Word_Plugin.Classes
                         }
                     }
                 // An empty search string sends no criteria, so every record in the view is counted
-                // and paged.
+                // and paged. In the search text, the criteria's own characters \ ( ) | = are
+                // escaped with a backslash, and the text is URL-encoded for the form body.
                 if (searchString != "")
                 {
                     makeParam.Append("&criteria=(");
                     foreach (string field_key in keys)
                     {
-                        makeParam.Append(field_key + ".contains(" + searchString + ")");
+                        makeParam.Append(field_key + ".contains(" + System.Web.HttpUtility.UrlEncode(Regex.Replace(searchString, @"[\\()|=]", @"\$0")) + ")");
                         // Every contains clause is followed by "||" because the equality clauses
                         // come after them. The count stops a trailing "||" after the last one.
                         makeParam.Append("||");
@@ -167,7 +171,7 @@ namespace ZC_Word_Plugin.Classes
                     foreach (string field_key in keys)
                     {
                         count--;
-                        makeParam.Append(field_key + "==" + num);
+                        makeParam.Append(field_key + "==" + num.ToString(CultureInfo.InvariantCulture));
                         if (count > 0)
                             makeParam.Append("||");
                     }
@@ -188,6 +192,7 @@ namespace ZC_Word_Plugin.Classes
            }
             catch(Exception e) 
             {
+                dataTable = new DataTable();
                 CommonModule.LogTheMessage(e.ToString(),"getSelectedRecords","","");
             }
         }

@@ -725,7 +725,8 @@ namespace ZC_Word_Plugin.Forms
                 document.Save();
                 document.Close(ref missing1, ref missing, ref missing);
             }
-            catch (Exception ex) { ZC_Word_Plugin.Module.CommonModule.LogTheMessage(ex.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name); }
+            // Thrown on, so that the merge does not run without its data.
+            catch (Exception ex) { ZC_Word_Plugin.Module.CommonModule.LogTheMessage(ex.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name); throw; }
         }
 
         //  Page change to next event

@@ -78,15 +78,16 @@ namespace ZC_Word_Plugin.Module
                     }
                     else
                     {
-                        logStrBuilder.Append(message);
+                        logStrBuilder.Length = 0;
                         writer = new StreamWriter(FilePath, false); //creating logger
-                        logStrBuilder.Append("Evdeza Creator Plug-in for MS Word ::: user ::: " + message);
+                        logStrBuilder.Append("Evdeza Creator Plug-in for MS Word ::: user ::: " + Environment.UserName);
                         logStrBuilder.Append("\n");
 
                         logStrBuilder.Append("[" + System.DateTime.Now + "]");
 
                         logStrBuilder.Append("[" + method + "]"); //adding in logger
                         logStrBuilder.Append("[" + state + "]:");
+                        logStrBuilder.Append(message);
                     }
                 writer.WriteLine(logStrBuilder.ToString());
                 writer.Close();
@@ -236,6 +237,7 @@ namespace ZC_Word_Plugin.Module
                 {
                     ProxySetting = "";
                 }
+                retVal = true;
             }
             catch (Exception e)
             {

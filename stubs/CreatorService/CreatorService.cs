@@ -138,7 +138,8 @@ namespace CreatorService
 
         /// <summary>
         /// The form's records with an ID and the report's fields, those matching the criteria
-        /// (clauses f.contains(x) and f==n joined by ||), from the 1-based startindex, at most limit.
+        /// (clauses f.contains(x) and f==n joined by ||, with a backslash escaping a character of x),
+        /// from the 1-based startindex, at most limit.
         /// </summary>
         private string Records(string app, string form, List<string> labels, NameValueCollection parameters)
         {
@@ -168,7 +169,7 @@ namespace CreatorService
             string value;
             decimal number, wanted;
             if (contains.Success)
-                return record.TryGetValue(contains.Groups[1].Value, out value) && value.IndexOf(contains.Groups[2].Value, StringComparison.OrdinalIgnoreCase) >= 0;
+                return record.TryGetValue(contains.Groups[1].Value, out value) && value.IndexOf(Regex.Replace(contains.Groups[2].Value, @"\\(.)", "$1"), StringComparison.OrdinalIgnoreCase) >= 0;
             return equals.Success && record.TryGetValue(equals.Groups[1].Value, out value)
                 && decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out number)
                 && decimal.TryParse(equals.Groups[2].Value, NumberStyles.Number, CultureInfo.InvariantCulture, out wanted) && number == wanted;

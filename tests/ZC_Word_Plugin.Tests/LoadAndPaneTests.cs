@@ -31,6 +31,7 @@ namespace ZC_Word_Plugin.Tests
                 XmlDocument settings = new XmlDocument();
                 settings.Load(fresh.SettingsFile);
                 Assert.Equal(new[] { "creatorurl", "iamurl", "servicename", "culture" }, settings.DocumentElement.ChildNodes.Cast<XmlNode>().Select(n => n.Name));
+                Assert.True(CommonModule.setAppConf());
                 Assert.Equal("en-US", Thread.CurrentThread.CurrentCulture.Name);
                 CommandBarPopup popup = (CommandBarPopup)fresh.Word.CommandBars.FindControl(null, null, "EvdezaCreatorToolBar", null);
                 Assert.Equal(new[] { "Sign In", "Sign Out", "Show/Hide", "Proxy Settings", "About" }, popup.Controls.Select(c => c.Caption));

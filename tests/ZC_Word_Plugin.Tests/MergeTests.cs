@@ -69,6 +69,8 @@ namespace ZC_Word_Plugin.Tests
             Search("bo");
             Assert.Equal(new[] { "Brian Brown" }, Names());
             Assert.Equal(" of 1", Count);
+            Search("Frank & Fay");
+            Assert.Equal(new[] { "Frank & Fay Fox" }, Names());
             Search("");
             Assert.Equal(10, Names().Count);
             Assert.Equal(" of Many", Count);

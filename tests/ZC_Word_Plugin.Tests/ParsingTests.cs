@@ -25,6 +25,10 @@ namespace ZC_Word_Plugin.Tests
             DataTable table = JsonParsor.JsonParse("{\"r\":[{\"n\":42,\"s\":\"a,b}\"},{\"s\":\"\",\"n\":7}]}");
             Assert.Equal(new object[] { "42", "a,b}" }, table.Rows[0].ItemArray);
             Assert.Equal(new object[] { "7", "" }, table.Rows[1].ItemArray);
+            // Signs, points, true at an object's end, null and escaped quotes; null leaves DBNull.
+            table = JsonParsor.JsonParse("{\"r\":[{\"n\":-1.5,\"b\":true},{\"s\":\"say \\\"hi\\\"\",\"z\":null,\"n\":7}]}");
+            Assert.Equal(new object[] { "-1.5", "true", DBNull.Value, DBNull.Value }, table.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "7", DBNull.Value, "say \"hi\"", DBNull.Value }, table.Rows[1].ItemArray);
         }
 
         [Fact]
