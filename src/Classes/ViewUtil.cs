@@ -6,6 +6,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Globalization;
+using System.Web;
 using ZC_Word_Plugin.Module;
 using ZC_Word_Plugin.Classes;
 
@@ -163,7 +164,7 @@ namespace ZC_Word_Plugin.Classes
                     makeParam.Append("&criteria=(");
                     foreach (string field_key in keys)
                     {
-                        makeParam.Append(field_key + ".contains(" + System.Web.HttpUtility.UrlEncode(Regex.Replace(searchString, @"[\\()|=]", @"\$0")) + ")");
+                        makeParam.Append(field_key + ".contains(" + HttpUtility.UrlEncode(Regex.Replace(searchString, @"[\\()|=]", @"\$0")) + ")");
                         // Every contains clause is followed by "||" because the equality clauses
                         // come after them. The count stops a trailing "||" after the last one.
                         makeParam.Append("||");
