@@ -48,7 +48,7 @@ namespace ZC_Word_Plugin.Module
     }
 
     [DataContract()]
-    public class Response2
+    public class FormsAndViewsResponse
     {
         /// <summary>
         /// The reply key contains a hyphen, which cannot appear in a C# name, so it is mapped

@@ -55,9 +55,9 @@ namespace ZC_Word_Plugin.Module
             Hashtable viewhash = new Hashtable();
             try
             {
-                System.Runtime.Serialization.Json.DataContractJsonSerializer ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Response2));
+                System.Runtime.Serialization.Json.DataContractJsonSerializer ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(FormsAndViewsResponse));
 
-                Response2 rootObject = ser.ReadObject(stream) as Response2;
+                FormsAndViewsResponse rootObject = ser.ReadObject(stream) as FormsAndViewsResponse;
                 // The static counter gates the whole loop. When it is zero, an empty table is
                 // returned even if the reply holds views.
                 if (viewCount != 0)
