@@ -28,12 +28,12 @@ namespace ZC_Word_Plugin.Module
                 
                 foreach (Application application in rootObject.result.application_list.applications)
                 {
-                    foreach (AppDetails control in application.application)
+                    foreach (AppDetails details in application.application)
                     {                       
                           // Keys are link names and values are display names; a repeated link name
                           // makes Add throw, which the catch logs, and the caller gets a partial
                           // table.
-                          Apphash.Add(control.link_name, control.application_name);
+                          Apphash.Add(details.link_name, details.application_name);
                     }                    
                 }
 
@@ -62,9 +62,9 @@ namespace ZC_Word_Plugin.Module
                 // returned even if the reply holds views.
                 if (viewCount != 0)
                 {
-                    foreach (FormAndView application in rootObject.applicationname)
+                    foreach (FormAndView formsAndViews in rootObject.applicationname)
                     {
-                        foreach (ViewDetail view in application.viewList)
+                        foreach (ViewDetail view in formsAndViews.viewList)
                         {
                             // A repeated component name throws, and the catch leaves the table
                             // with only the entries added before it.

@@ -17,13 +17,12 @@ namespace ZC_Word_Plugin.Module
             Hashtable AppHashTable = new Hashtable();
             try
             {
-                System.Xml.XmlDocument doc1 = new System.Xml.XmlDocument();
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 // With no resolver, the parser fetches no external DTDs or entities while it loads
                 // the server reply.
-                doc1.XmlResolver = null;
-                doc1.LoadXml(xmlString);
-                System.Xml.XmlNode AppOwner = doc1.DocumentElement.SelectSingleNode("/response/result/application_owner");
-                System.Xml.XmlNode result = doc1.DocumentElement.SelectSingleNode("/response/result/application_list/applications");
+                doc.XmlResolver = null;
+                doc.LoadXml(xmlString);
+                System.Xml.XmlNode result = doc.DocumentElement.SelectSingleNode("/response/result/application_list/applications");
                 int applicationno = 1;
                 // If the applications node is absent, SelectSingleNode returns null and this loop
                 // throws into the catch, so the result is an empty table rather than an exception.
@@ -41,11 +40,11 @@ namespace ZC_Word_Plugin.Module
                         }
                     }
                 }
-                doc1 = null;
+                doc = null;
             }
             catch (Exception ex)
             {
-                CommonModule.LogTheMessage(ex.ToString(), " getSingleElementValue == ", "error", "");
+                CommonModule.LogTheMessage(ex.ToString(), "getApplicationsList", "error", "");
             }
             return AppHashTable;
         }
@@ -59,12 +58,12 @@ namespace ZC_Word_Plugin.Module
             Hashtable formHashTable = new Hashtable();
             try
             {
-                System.Xml.XmlDocument doc2 = new System.Xml.XmlDocument();
-                doc2.XmlResolver = null;
-                doc2.LoadXml(xmlString);
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.XmlResolver = null;
+                doc.LoadXml(xmlString);
                 // The entire reply is written to the log before it is parsed.
-                CommonModule.LogTheMessage(doc2.InnerXml.ToString(), "getFormsList","","");
-                System.Xml.XmlNode forms = doc2.DocumentElement.SelectSingleNode("/response/application/formlist");
+                CommonModule.LogTheMessage(doc.InnerXml, "getFormsList","","");
+                System.Xml.XmlNode forms = doc.DocumentElement.SelectSingleNode("/response/application/formlist");
                 int formNo = 1;
                 foreach (System.Xml.XmlNode form in forms.ChildNodes)
                 {
@@ -79,11 +78,11 @@ namespace ZC_Word_Plugin.Module
                         }
                     }
                 }
-                doc2 = null;
+                doc = null;
             }
             catch (Exception ex)
             {
-                CommonModule.LogTheMessage(ex.ToString(), " getSingleElementValue == ", "error", "");
+                CommonModule.LogTheMessage(ex.ToString(), "getFormsList", "error", "");
             }
             return formHashTable;
         }
