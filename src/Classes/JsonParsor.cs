@@ -28,54 +28,54 @@ namespace ZC_Word_Plugin.Classes
 
             int _currentChar = 0;
 
-            bool inString = false;
-            bool isKey = false;
+            bool inObject = false;
+            bool inValue = false;
             bool fetchString = false;
-            bool fetchInt = false;
-            bool bolboolean = false;
+            bool fetchNumber = false;
+            bool fetchLiteral = false;
 
             // Read returns -1 at the end of input, which ends the loop.
             while ((_currentChar = sr.Read()) >= 0)
             {
-                if (!inString & (char)_currentChar == '{' & !fetchString)
+                if (!inObject & _currentChar == '{' & !fetchString)
                 {
-                    inString = true;
+                    inObject = true;
                 }
-                else if (!inString & (char)_currentChar == '}' & !fetchString)
+                else if (!inObject & _currentChar == '}' & !fetchString)
                 {
                     // A closing brace outside an object ends the whole parse, and any later text
                     // is ignored.
                     break;
                 }
-                else if (!inString & (char)_currentChar == ']' & !fetchString)
+                else if (!inObject & _currentChar == ']' & !fetchString)
                 {
                     continue;
                 }
-                else if (!inString & (char)_currentChar == ',')
+                else if (!inObject & _currentChar == ',')
                 {
                     continue;
                 }
-                else if (inString)
+                else if (inObject)
                 {
-                    if (isKey)
+                    if (inValue)
                     {
                         // A digit 0–9 (codes 48–57) or a minus sign starts a number, which runs up
                         // to the next comma or closing brace, with its sign, point and exponent.
-                        if ((_currentChar >= 48 & _currentChar <= 57 | _currentChar == '-' | fetchInt & _currentChar != ',' & _currentChar != '}') & !fetchString)
+                        if ((_currentChar >= 48 & _currentChar <= 57 | _currentChar == '-' | fetchNumber & _currentChar != ',' & _currentChar != '}') & !fetchString)
                         {
-                            fetchInt = true;
+                            fetchNumber = true;
                             tempValue.Append((char)_currentChar);
                             continue;
                         }
                         // Values starting with t, f or n are read as true, false or null up to the
                         // next comma or closing brace. A null leaves its cell DBNull.
-                        if (!fetchString & ( _currentChar == 'f' || (char)_currentChar == 't' || (char)_currentChar == 'n'))
+                        if (!fetchString & ( _currentChar == 'f' || _currentChar == 't' || _currentChar == 'n'))
                         {
-                            bolboolean = true;
+                            fetchLiteral = true;
                             tempValue.Append((char)_currentChar);
                             continue;
                         }
-                        if (bolboolean &  (char)_currentChar != ',' & (char)_currentChar != '}')
+                        if (fetchLiteral &  _currentChar != ',' & _currentChar != '}')
                         {
                             tempValue.Append((char)_currentChar);
                             continue;
@@ -84,18 +84,18 @@ namespace ZC_Word_Plugin.Classes
 
                     if (!fetchString)
                     {
-                        if ((char)_currentChar == '"') fetchString = true;
+                        if (_currentChar == '"') fetchString = true;
                          // An array inside an object drops the pending key and leaves object mode.
                          // The next '{' starts a new row.
-                         if ((char)_currentChar == '[')
+                         if (_currentChar == '[')
                          {
                              tempLabel.Length = 0;
                              tempValue.Length = 0;
-                             inString = false;
+                             inObject = false;
                              fetchString = false;
-                             isKey = false;
+                             inValue = false;
                          }
-                         if ((char)_currentChar == ',' && (fetchInt || bolboolean))
+                         if (_currentChar == ',' && (fetchNumber || fetchLiteral))
                          {
                              if (!dt.Columns.Contains(tempLabel.ToString()))
                                  dt.Columns.Add(tempLabel.ToString());
@@ -104,11 +104,11 @@ namespace ZC_Word_Plugin.Classes
                                  dic.Add(tempLabel.ToString(), tempValue.ToString());
                              tempLabel.Length = 0;
                              tempValue.Length = 0;
-                             isKey = false;
-                             fetchInt = false;
-                             bolboolean = false;
+                             inValue = false;
+                             fetchNumber = false;
+                             fetchLiteral = false;
                          }
-                         if ((char)_currentChar == '}' && (fetchInt || bolboolean))
+                         if (_currentChar == '}' && (fetchNumber || fetchLiteral))
                          {
                              if (!dt.Columns.Contains(tempLabel.ToString()))
                                  dt.Columns.Add(tempLabel.ToString());
@@ -124,17 +124,17 @@ namespace ZC_Word_Plugin.Classes
                              dic.Clear();
                              tempLabel.Length = 0;
                              tempValue.Length = 0;
-                             isKey = false;
-                             inString = false;
-                             fetchInt = false;
-                             bolboolean = false;
+                             inValue = false;
+                             inObject = false;
+                             fetchNumber = false;
+                             fetchLiteral = false;
                          }
                      }
                     else
                     {
                         if (fetchString)
                         {
-                            if ((char)_currentChar == '"')
+                            if (_currentChar == '"')
                             {
                                 fetchString = false;
 
@@ -143,12 +143,12 @@ namespace ZC_Word_Plugin.Classes
                                 // input must be compact, with no whitespace there.
                                 _currentChar = sr.Read(); //eating
                                
-                                if ((char)_currentChar == ':')
+                                if (_currentChar == ':')
                                 {
-                                    isKey = true;
+                                    inValue = true;
                                 }
                                  
-                                else if (isKey && (char)_currentChar == ',')
+                                else if (inValue && _currentChar == ',')
                                 {
                                     if (!dt.Columns.Contains(tempLabel.ToString()))
                                         dt.Columns.Add(tempLabel.ToString());
@@ -156,9 +156,9 @@ namespace ZC_Word_Plugin.Classes
                                         dic.Add(tempLabel.ToString(), tempValue.ToString());
                                     tempLabel.Length = 0;
                                     tempValue.Length = 0;
-                                    isKey = false;
+                                    inValue = false;
                                 }
-                                if (isKey && (char)_currentChar == '}')
+                                if (inValue && _currentChar == '}')
                                 {
                                     try
                                     {
@@ -176,8 +176,8 @@ namespace ZC_Word_Plugin.Classes
                                         dic.Clear();
                                         tempLabel.Length = 0;
                                         tempValue.Length = 0;
-                                        isKey = false;
-                                        inString = false;
+                                        inValue = false;
+                                        inObject = false;
 
                                     }
                                     catch (Exception e)
@@ -194,10 +194,10 @@ namespace ZC_Word_Plugin.Classes
                                 // A backslash escapes the next character: \" and \\ stand for
                                 // themselves, \n and the like for a control character, and \uXXXX
                                 // for the character with that code.
-                                if ((char)_currentChar == '\\')
+                                if (_currentChar == '\\')
                                 {
                                     _currentChar = sr.Read();
-                                    if ((char)_currentChar == 'u')
+                                    if (_currentChar == 'u')
                                     {
                                         char[] code = new char[4];
                                         sr.Read(code, 0, 4);
@@ -206,7 +206,7 @@ namespace ZC_Word_Plugin.Classes
                                     else if ("bfnrt".IndexOf((char)_currentChar) >= 0)
                                         _currentChar = "\b\f\n\r\t"["bfnrt".IndexOf((char)_currentChar)];
                                 }
-                                if (isKey)
+                                if (inValue)
                                 {
                                     tempValue.Append((char)_currentChar);
                                 }
