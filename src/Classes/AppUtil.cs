@@ -29,8 +29,8 @@ namespace ZC_Word_Plugin.Classes
                 StringBuilder Param = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
                 Param.Append("&scope=creatorapi");
 
-                string raw_app_xml = AccessCreator.urlAccess(request_url.ToString(), Param.ToString());
-                byte[] byteArray = Encoding.UTF8.GetBytes(raw_app_xml);
+                string reply = AccessCreator.urlAccess(request_url.ToString(), Param.ToString());
+                byte[] byteArray = Encoding.UTF8.GetBytes(reply);
                 MemoryStream streamdata = new MemoryStream(byteArray);
                 retVal = TableUtil.getApplicationList(streamdata);
                 streamdata.Close();

@@ -54,42 +54,42 @@ namespace ZC_Word_Plugin.Module
                 // encoded, so it must hold no '&' or '='.
                 StringBuilder Params=new StringBuilder("SCOPE=" + CommonModule.servicename + "/creatorapi" + "&EMAIL_ID=" + HttpUtility.UrlEncode(userName) + "&PASSWORD=" + HttpUtility.UrlEncode(password));
 
-                string raw_app_xml = urlAccess(request_url.ToString(), Params.ToString());
+                string reply = urlAccess(request_url.ToString(), Params.ToString());
 
                 // Markers are tested in this order, so a reply that matches several gets the first
                 // branch's message.
-                if (raw_app_xml.Contains("EXCEEDED_MAXIMUM_ALLOWED_AUTHTOKENS"))
+                if (reply.Contains("EXCEEDED_MAXIMUM_ALLOWED_AUTHTOKENS"))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.TicketsLimitExceeded);
                     retVal = false;
                 }
-                else if (raw_app_xml.Contains("Proxy Authentication Required"))
+                else if (reply.Contains("Proxy Authentication Required"))
                 {
                     // This marker is the exact text urlAccess returns when the proxy rejects the
                     // request.
                     retVal = false;
                 }
-                else if (!raw_app_xml.Contains("RESULT"))
+                else if (!reply.Contains("RESULT"))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.failureLoginMessage, ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
                     retVal = false;
                 }
-                else if (raw_app_xml.Contains("NO_SUCH_USER"))
+                else if (reply.Contains("NO_SUCH_USER"))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.failureLoginMessage, ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
                     retVal = false;
                 }
-                else if (raw_app_xml.Contains("INVALID_PASSWORD"))
+                else if (reply.Contains("INVALID_PASSWORD"))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.failureLoginMessage, ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
                     retVal = false;
                 }
-                else if (raw_app_xml.Equals(""))
+                else if (reply.Equals(""))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.failureLoginMessage, ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
                     retVal = false;
                 }
-                else if (raw_app_xml.Contains("WEB_LOGIN_REQUIRED"))
+                else if (reply.Contains("WEB_LOGIN_REQUIRED"))
                 {
                     MessageBox.Show(ZC_Word_Plugin.Properties.Resources.AppPasswordRequired, ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
                     retVal = false;
@@ -100,9 +100,9 @@ namespace ZC_Word_Plugin.Module
                     // Keeps 42 characters starting at the marker. Dropping the 10-character
                     // "AUTHTOKEN=" prefix leaves 32. A shorter tail or a missing marker makes
                     // Substring throw, which ends in false.
-                    raw_app_xml = raw_app_xml.Substring(raw_app_xml.IndexOf("AUTHTOKEN="), 42);
-                    raw_app_xml = raw_app_xml.Replace("AUTHTOKEN=", "");
-                    CommonModule._EvdezaAccessTicket = raw_app_xml.Trim();
+                    reply = reply.Substring(reply.IndexOf("AUTHTOKEN="), 42);
+                    reply = reply.Replace("AUTHTOKEN=", "");
+                    CommonModule._EvdezaAccessTicket = reply.Trim();
                     retVal = true;
                 }
                 request_url = null;
@@ -217,36 +217,36 @@ namespace ZC_Word_Plugin.Module
             try
             {
 
-                string adresse = null;
+                string address = null;
                 string user = null;
                 string password = null;
-                string adressedomain = null;
-                string byPass = null;
+                string domain = null;
+                string port = null;
 
                 Crypt crypt = new Crypt();
                 if (!CommonModule.ProxySetting.Equals(""))
                 {
-                    CommonModule.ProxySetting = crypt.Decrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
+                    CommonModule.ProxySetting = crypt.Decrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                 }
                 CommonModule.LogTheMessage("Proxy settings loaded", "SetProxy", "proxyinfo", "");
                 string[] proxySplitter = CommonModule.ProxySetting.Split('|');
                 // Any flag other than "True", including an empty setting, clears the proxy.
                 if (proxySplitter[0].Equals("True"))
                 {
-                    adresse = proxySplitter[1].ToString();
-                    user = proxySplitter[2].ToString();
-                    password = proxySplitter[3].ToString();
+                    address = proxySplitter[1];
+                    user = proxySplitter[2];
+                    password = proxySplitter[3];
 
-                    byPass = proxySplitter[4].ToString();
-                    adressedomain = proxySplitter[5].ToString();
+                    port = proxySplitter[4];
+                    domain = proxySplitter[5];
                     // Field 4 is parsed as the port. A non-numeric value throws, and the error is
                     // logged.
-                    MyProxy = new WebProxy(adresse, Convert.ToInt32(byPass));
+                    MyProxy = new WebProxy(address, Convert.ToInt32(port));
                     MyProxy.BypassProxyOnLocal = true;
-                    MyProxy.Credentials = new NetworkCredential(user, password, adressedomain);
+                    MyProxy.Credentials = new NetworkCredential(user, password, domain);
                     // The setting is written back encrypted so that the next call can decrypt it
                     // again.
-                    CommonModule.ProxySetting = crypt.Encrypt(CommonModule.ProxySetting.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
+                    CommonModule.ProxySetting = crypt.Encrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                 }
                 else
                 {
@@ -283,7 +283,7 @@ namespace ZC_Word_Plugin.Module
                 string logout_url = CommonModule._EvdezaIAMUrl;
                 logout_url += "apiauthtoken/delete?AUTHTOKEN=" + CommonModule.getAuthToken();
 
-                string raw_app_xml = urlAccess(logout_url, "");
+                urlAccess(logout_url, "");
                 logout_url = null;
                 CommonModule.setAuthToken("");
             }
