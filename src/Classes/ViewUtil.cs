@@ -36,30 +36,30 @@ namespace ZC_Word_Plugin.Classes
                 makeUrl.Append("/api/json/" + app + "/formsandviews?");
                 StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
                 makeParam.Append("&scope=creatorapi&zc_ownername=" + CommonModule.EvdezaUserName);
-                string getViewList =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                string reply =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
                 // Removes the app name and the formCount and viewCount objects before the text is
                 // parsed into the views table.
-                getViewList = getViewList.Replace("\"" + app+ "\",", "");
+                reply = reply.Replace("\"" + app+ "\",", "");
                 Regex jsReg = new Regex(@"{""formCount"":\d+},");
-                getViewList = jsReg.Replace(getViewList, "");
+                reply = jsReg.Replace(reply, "");
                 jsReg = new Regex(@"{""viewCount"":\d+},");
-                getViewList = jsReg.Replace(getViewList, "");
+                reply = jsReg.Replace(reply, "");
                 // viewCount is set to 0 if "viewCount" is still in the text after that object has
                 // been removed.
-                if (getViewList.Contains("viewCount"))
+                if (reply.Contains("viewCount"))
                     TableUtil.viewCount = 0;
                 else
                     TableUtil.viewCount = 1;
-                byte[] byteArray = Encoding.UTF8.GetBytes(getViewList);
-                MemoryStream mtest = new MemoryStream(byteArray);
-                viewList = TableUtil.getViewsList(mtest);
-                mtest.Close();
+                byte[] byteArray = Encoding.UTF8.GetBytes(reply);
+                MemoryStream stream = new MemoryStream(byteArray);
+                viewList = TableUtil.getViewsList(stream);
+                stream.Close();
             }
             catch (Exception e)
             {
                 // On failure the caller gets an empty table, not null.
                 viewList.Clear();
-                CommonModule.LogTheMessage(e.ToString(),"getApplications","error","");
+                CommonModule.LogTheMessage(e.ToString(),"getViews","error","");
             }
             return viewList;
         }
@@ -73,8 +73,8 @@ namespace ZC_Word_Plugin.Classes
 
           StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
           makeParam.Append("&scope=creatorapi");
-          string viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
-          dataTable = JsonParsor.JsonParse(viewXml);
+          string reply = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+          dataTable = JsonParsor.JsonParse(reply);
           col_dict.Clear();
           rev_col_dict.Clear();
           // Rows with no label name are skipped. A repeated label or display name keeps the last
@@ -110,11 +110,9 @@ namespace ZC_Word_Plugin.Classes
                 
                 // Asks for ten records starting at StartIndex.
                 makeParam.Append("&startindex=" + StartIndex+ "&limit=" + 10);
-                string viewXml =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
-                byte[] byteArray = Encoding.UTF8.GetBytes(viewXml);
-                MemoryStream mtest = new MemoryStream(byteArray);
+                string reply =AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
 
-                dataTable = JsonParsor.JsonParse(viewXml);
+                dataTable = JsonParsor.JsonParse(reply);
             }
             catch (Exception e)
             {
@@ -138,8 +136,8 @@ namespace ZC_Word_Plugin.Classes
 
                 StringBuilder makeParam = new StringBuilder("authtoken=" + CommonModule._EvdezaAccessTicket);
                 makeParam.Append("&scope=creatorapi&zc_ownername=" + CommonModule.EvdezaUserName+"&raw=true");
-                ICollection keys = CommonModule.MyFieldTable.Values;
-                int count = keys.Count;
+                ICollection fieldNames = CommonModule.MyFieldTable.Values;
+                int count = fieldNames.Count;
                 // A search string that is not a number keeps Int32.MaxValue here. A search for
                 // "42" over fields a and b gives (a.contains(42)||b.contains(42)||a==42||b==42).
                 decimal num = Int32.MaxValue;
@@ -162,34 +160,30 @@ namespace ZC_Word_Plugin.Classes
                 if (searchString != "")
                 {
                     makeParam.Append("&criteria=(");
-                    foreach (string field_key in keys)
+                    foreach (string fieldName in fieldNames)
                     {
-                        makeParam.Append(field_key + ".contains(" + HttpUtility.UrlEncode(Regex.Replace(searchString, @"[\\()|=]", @"\$0")) + ")");
+                        makeParam.Append(fieldName + ".contains(" + HttpUtility.UrlEncode(Regex.Replace(searchString, @"[\\()|=]", @"\$0")) + ")");
                         // Every contains clause is followed by "||" because the equality clauses
                         // come after them. The count stops a trailing "||" after the last one.
                         makeParam.Append("||");
                     }
-                    foreach (string field_key in keys)
+                    foreach (string fieldName in fieldNames)
                     {
                         count--;
-                        makeParam.Append(field_key + "==" + num.ToString(CultureInfo.InvariantCulture));
+                        makeParam.Append(fieldName + "==" + num.ToString(CultureInfo.InvariantCulture));
                         if (count > 0)
                             makeParam.Append("||");
                     }
                     makeParam.Append(")");
                 }
-                string viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
-                byte[] byteArray = Encoding.UTF8.GetBytes(viewXml);
-                MemoryStream mtest = new MemoryStream(byteArray);
-                dataTable = JsonParsor.JsonParse(viewXml);
+                string reply = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                dataTable = JsonParsor.JsonParse(reply);
                 RecordLength = dataTable.Rows.Count;
                 // The paging parameters have to be added after the counting request, or
                 // RecordLength would count only one page.
                 makeParam.Append("&startindex=" + StartIndex + "&limit=" + 10);
-                viewXml = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
-                byteArray = Encoding.UTF8.GetBytes(viewXml);
-                mtest = new MemoryStream(byteArray);
-                dataTable = JsonParsor.JsonParse(viewXml);
+                reply = AccessCreator.urlAccess(makeUrl.ToString(), makeParam.ToString());
+                dataTable = JsonParsor.JsonParse(reply);
            }
             catch(Exception e) 
             {
