@@ -9,7 +9,7 @@ namespace ZC_Word_Plugin.Forms
         private System.Windows.Forms.Label LabelUpdateAlert;
         internal System.Windows.Forms.TextBox TextDomain;
         
-        internal System.Windows.Forms.Label LabeDomain;
+        internal System.Windows.Forms.Label LblDomain;
         internal System.Windows.Forms.TextBox TextBoxUsername;
         internal System.Windows.Forms.Label LblUsername;
         internal System.Windows.Forms.Label LblHost;
@@ -48,7 +48,7 @@ namespace ZC_Word_Plugin.Forms
             this.CheckBoxEnableProxy = new System.Windows.Forms.CheckBox();
             this.LabelUpdateAlert = new System.Windows.Forms.Label();
             this.TextDomain = new System.Windows.Forms.TextBox();
-            this.LabeDomain = new System.Windows.Forms.Label();
+            this.LblDomain = new System.Windows.Forms.Label();
             this.TextBoxUsername = new System.Windows.Forms.TextBox();
             this.LblUsername = new System.Windows.Forms.Label();
             this.LblHost = new System.Windows.Forms.Label();
@@ -96,15 +96,15 @@ namespace ZC_Word_Plugin.Forms
             this.TextDomain.Size = new System.Drawing.Size(100, 21);
             this.TextDomain.TabIndex = 58;
             // 
-            // LabeDomain
+            // LblDomain
             // 
-            this.LabeDomain.Enabled = false;
-            this.LabeDomain.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.LabeDomain.Location = new System.Drawing.Point(3, 111);
-            this.LabeDomain.Name = "LabeDomain";
-            this.LabeDomain.Size = new System.Drawing.Size(76, 18);
-            this.LabeDomain.TabIndex = 59;
-            this.LabeDomain.Text = "Domain";
+            this.LblDomain.Enabled = false;
+            this.LblDomain.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.LblDomain.Location = new System.Drawing.Point(3, 111);
+            this.LblDomain.Name = "LblDomain";
+            this.LblDomain.Size = new System.Drawing.Size(76, 18);
+            this.LblDomain.TabIndex = 59;
+            this.LblDomain.Text = "Domain";
             // 
             // TextBoxUsername
             // 
@@ -232,7 +232,7 @@ namespace ZC_Word_Plugin.Forms
             this.Controls.Add(this.TextBoxPort);
             this.Controls.Add(this.TextBoxPassword);
             this.Controls.Add(this.TextDomain);
-            this.Controls.Add(this.LabeDomain);
+            this.Controls.Add(this.LblDomain);
             this.Controls.Add(this.TextBoxUsername);
             this.Controls.Add(this.LblUsername);
             this.Controls.Add(this.LblHost);

@@ -40,11 +40,11 @@ namespace ZC_Word_Plugin.Forms
                 // box is unchecked.
                 if (!CommonModule.ProxySetting.Equals(""))
                 {
-                    Crypt c = new Crypt();
+                    Crypt crypt = new Crypt();
                     // These arguments must match the Encrypt call in ButtonSave_Click exactly, or
                     // stored settings cannot be read. ProxySetting stays encrypted, as SetProxy
                     // reads it.
-                    string proxySetting = c.Decrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
+                    string proxySetting = crypt.Decrypt(CommonModule.ProxySetting, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                     char[] delimiter = { '|' };
                     // The stored format is "True|host|user|password|port|domain|". For example,
                     // "True|px|bob|pw|8080|CORP|" splits into seven parts, with split[5]="CORP"
@@ -73,7 +73,7 @@ namespace ZC_Word_Plugin.Forms
         {
             this.Text = Properties.Resources.ProxySettings;
             CheckBoxEnableProxy.Text = Properties.Resources.Enableproxy;
-            LabeDomain.Text = Properties.Resources.Domain;
+            LblDomain.Text = Properties.Resources.Domain;
             LblHost.Text = Properties.Resources.Host;
             LblPassword.Text = Properties.Resources.Password;
             LblPort.Text = Properties.Resources.port;
@@ -94,7 +94,7 @@ namespace ZC_Word_Plugin.Forms
             {
                 StringBuilder strProxy = new StringBuilder();
                 string strOutput = null;
-                Crypt objResult = new Crypt();
+                Crypt crypt = new Crypt();
                 if (CheckBoxEnableProxy.Checked == true)
                 {
                     // bool.ToString() gives "True", the exact text Load compares split[0] against.
@@ -104,7 +104,7 @@ namespace ZC_Word_Plugin.Forms
                     strProxy.Append(TextBoxPassword.Text + "|");
                     strProxy.Append(TextBoxPort.Text + "|");
                     strProxy.Append(TextDomain.Text + "|");
-                    strOutput = objResult.Encrypt(strProxy.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
+                    strOutput = crypt.Encrypt(strProxy.ToString(), "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256);
                     CommonModule.loadAppConf("ProxySettings", strOutput);
                     CommonModule.setAppConf();
                 }
@@ -140,11 +140,11 @@ namespace ZC_Word_Plugin.Forms
         {
             if (CheckBoxEnableProxy.Checked == true)
             {
-                LblHost.Enabled = TextBoxHost.Enabled = LblPort.Enabled = TextBoxPort.Enabled = LblUsername.Enabled = TextBoxUsername.Enabled = LblPassword.Enabled = TextBoxPassword.Enabled = LabeDomain.Enabled = TextDomain.Enabled = true;
+                LblHost.Enabled = TextBoxHost.Enabled = LblPort.Enabled = TextBoxPort.Enabled = LblUsername.Enabled = TextBoxUsername.Enabled = LblPassword.Enabled = TextBoxPassword.Enabled = LblDomain.Enabled = TextDomain.Enabled = true;
             }
             else
             {
-                LblHost.Enabled = TextBoxHost.Enabled = LblPort.Enabled = TextBoxPort.Enabled = LblUsername.Enabled = TextBoxUsername.Enabled = LblPassword.Enabled = TextBoxPassword.Enabled = LabeDomain.Enabled = TextDomain.Enabled = false;
+                LblHost.Enabled = TextBoxHost.Enabled = LblPort.Enabled = TextBoxPort.Enabled = LblUsername.Enabled = TextBoxUsername.Enabled = LblPassword.Enabled = TextBoxPassword.Enabled = LblDomain.Enabled = TextDomain.Enabled = false;
             }
         }
     }
