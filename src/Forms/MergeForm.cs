@@ -602,7 +602,7 @@ namespace ZC_Word_Plugin.Forms
                     MessageBox.Show("No Records Found !!!", ZC_Word_Plugin.Properties.Resources.EvdezaCreator);
 
             }
-            catch (Exception ex) { ZC_Word_Plugin.Module.CommonModule.LogTheMessage(ex.ToString(), "LoadNextRecords"); }
+            catch (Exception ex) { ZC_Word_Plugin.Module.CommonModule.LogTheMessage(ex.ToString(), "RefreshRecords"); }
         }
         //  Merge template selected
         private void ButtonMerge_Click(object sender, EventArgs e)
@@ -615,17 +615,17 @@ namespace ZC_Word_Plugin.Forms
                     wrdDoc = oWord.ActiveDocument;
                     CreateMailMergeDataFile();
                     object missing = System.Reflection.Missing.Value;
-                    object missing1 = false;
+                    object falseObj = false;
                     oWord.ActiveDocument.MailMerge.Destination = Microsoft.Office.Interop.Word.WdMailMergeDestination.wdSendToNewDocument;
-                    oWord.ActiveDocument.MailMerge.Execute(ref missing1);
+                    oWord.ActiveDocument.MailMerge.Execute(ref falseObj);
                     wrdDoc.Saved = false;
-                    wrdDoc.Close(ref missing1, ref missing, ref missing);
+                    wrdDoc.Close(ref falseObj, ref missing, ref missing);
                     if (split)
                         DocSplitter();
 
                     oWord.NormalTemplate.Saved = true; //normaltemplate savedflag
                     System.Runtime.InteropServices.Marshal.FinalReleaseComObject(oWord.Documents);
-                    System.IO.File.Delete(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\zohocreator\\officeplugin_temp\\" + "DataDoc.doc");
+                    System.IO.File.Delete(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\" + ZC_Word_Plugin.Module.CommonModule._LogFolder + "\\officeplugin_temp\\" + "DataDoc.doc");
                     ZC_Word_Plugin.Classes.ViewUtil.StartIndex = 1;
                     ZC_Word_Plugin.Classes.ViewUtil.getRecords(ZC_Word_Plugin.Module.CommonModule.selectedView);
                     Close();
@@ -655,18 +655,18 @@ namespace ZC_Word_Plugin.Forms
                 for (int i = 1; i <= nNumPages; i++)
                 {
                     object moveBy = start + 1;
-                    object unit = start;
+                    object rangeStart = start;
                     object defEnd = wrdDoc.Content.End;
-                    Microsoft.Office.Interop.Word.Range rng = wrdDoc.Range(ref unit, ref moveBy);
+                    Microsoft.Office.Interop.Word.Range rng = wrdDoc.Range(ref rangeStart, ref moveBy);
                     if (i < nNumPages)
                     {
-                        object unit1 = Microsoft.Office.Interop.Word.WdGoToItem.wdGoToPage;
-                        object unit2 = Microsoft.Office.Interop.Word.WdGoToDirection.wdGoToFirst;
+                        object what = Microsoft.Office.Interop.Word.WdGoToItem.wdGoToPage;
+                        object which = Microsoft.Office.Interop.Word.WdGoToDirection.wdGoToFirst;
                         moveBy = i + 1;
-                        rng.End = rng.GoTo(ref unit1, ref unit2, ref moveBy, ref missing).Start - 1;
+                        rng.End = rng.GoTo(ref what, ref which, ref moveBy, ref missing).Start - 1;
                     }
                     else
-                        rng.End = wrdDoc.Range(ref unit, ref defEnd).End;
+                        rng.End = wrdDoc.Range(ref rangeStart, ref defEnd).End;
                     start = rng.End + 1;
                     rng.Copy();
                     Microsoft.Office.Interop.Word.Document doc = oWord.Documents.Add(ref missing, ref missing, ref missing, ref missing);
@@ -690,12 +690,12 @@ namespace ZC_Word_Plugin.Forms
             {
                 Microsoft.Office.Interop.Word._Document document;
                 object missing = System.Reflection.Missing.Value;
-                object missing1 = false;
-                string dataFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\zohocreator\\officeplugin_temp\\" + "DataDoc.doc";
+                object falseObj = false;
+                string dataFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + ZC_Word_Plugin.Module.CommonModule._LogFolder + "\\officeplugin_temp\\" + "DataDoc.doc";
                 object oDataFile = dataFile;
-                if (!System.IO.Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\zohocreator\\officeplugin_temp"))
+                if (!System.IO.Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + ZC_Word_Plugin.Module.CommonModule._LogFolder + "\\officeplugin_temp"))
                 {
-                    System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\zohocreator\\officeplugin_temp");
+                    System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + ZC_Word_Plugin.Module.CommonModule._LogFolder + "\\officeplugin_temp");
                 }
                 string headerString = "";
                 int TotalCols = this.DataGridMergeRecords.Columns.Count-1;
@@ -723,7 +723,7 @@ namespace ZC_Word_Plugin.Forms
                 tbl.Rows.Last.Delete();
 
                 document.Save();
-                document.Close(ref missing1, ref missing, ref missing);
+                document.Close(ref falseObj, ref missing, ref missing);
             }
             // Thrown on, so that the merge does not run without its data.
             catch (Exception ex) { ZC_Word_Plugin.Module.CommonModule.LogTheMessage(ex.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name); throw; }
