@@ -165,11 +165,11 @@ namespace ZC_Word_Plugin.Classes{
 
         private void ComboBoxView_SelectedIndexChanged(object sender, System.EventArgs e) {
             try{
-                string selValForm = this.ComboBoxView.SelectedItem.ToString();
+                string selValView = this.ComboBoxView.SelectedItem.ToString();
                 ICollection coll = CommonModule.MyViewTable.Keys;
                 foreach (string elem in coll){
-                    if (CommonModule.MyViewTable[elem].Equals(selValForm)) {
-                       selValForm = elem;
+                    if (CommonModule.MyViewTable[elem].Equals(selValView)) {
+                       selValView = elem;
                        break;
                     }
                 }
@@ -178,13 +178,13 @@ namespace ZC_Word_Plugin.Classes{
                 ViewUtil.StartIndex = 1;
                 // Order matters: meta info, then records, then fields, and loadFields reads
                 // rev_col_dict only after these have run.
-                ViewUtil.getMetaInfo(selValForm);
-                ViewUtil.getRecords(selValForm);
+                ViewUtil.getMetaInfo(selValView);
+                ViewUtil.getRecords(selValView);
                 CommonModule.MyFieldTable = ViewUtil.getFields();
                 loadFields();
                 this.ToolTipListBoxFields.Active = true;
             }catch (Exception ex){
-                CommonModule.LogTheMessage(ex.ToString(),"ComboBoxForm_SelectedIndexChanged", "","");
+                CommonModule.LogTheMessage(ex.ToString(),"ComboBoxView_SelectedIndexChanged", "","");
             }
         }
 
@@ -194,23 +194,19 @@ namespace ZC_Word_Plugin.Classes{
         /// </summary>
         private void ListBoxFields_SelectedIndexChanged(object sender, System.EventArgs e)  {
             try {
-                object missing = System.Reflection.Missing.Value;
                 MailMerge ObjMailMerge;
                 Microsoft.Office.Interop.Word.MailMergeFields ObjMailMergeFields;
                 Microsoft.Office.Interop.Word.Application wordApp=null;
-                System.Text.StringBuilder sb = new System.Text.StringBuilder();                                                    
                 for (int i = 0; i < this.ListBoxFields.SelectedItems.Count; i++){     
-                    sb=new System.Text.StringBuilder();
                     // A label missing from rev_col_dict throws KeyNotFoundException, which the
                     // catch logs.
-                    sb.Append(ViewUtil.rev_col_dict[this.ListBoxFields.SelectedItems[i].ToString()]);                   
+                    string fieldName = ViewUtil.rev_col_dict[this.ListBoxFields.SelectedItems[i].ToString()];
                     // Set in OnConnection and set to null in OnDisconnection.
                     wordApp = (Microsoft.Office.Interop.Word.Application)Connect.applicationObject;
                     ObjMailMerge=wordApp.ActiveDocument.MailMerge;
                     ObjMailMergeFields = ObjMailMerge.Fields;
-                    ObjMailMergeFields.Add(wordApp.Selection.Range,sb.ToString());
+                    ObjMailMergeFields.Add(wordApp.Selection.Range,fieldName);
                 }
-                sb = null;
             }catch (Exception ex){
                 CommonModule.LogTheMessage(ex.ToString(), "ListBoxFields_SelectedIndexChanged", "","");
             }
