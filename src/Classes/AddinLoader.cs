@@ -11,8 +11,8 @@ namespace ZC_Word_Plugin.Classes
         Microsoft.Office.Core.CommandBarButton signinCommandButton;
         Microsoft.Office.Core.CommandBarButton signoutCommandButton;
         Microsoft.Office.Core.CommandBarButton AboutButton;
-        Microsoft.Office.Core.CommandBarButton Show_Hide;
-        Microsoft.Office.Core.CommandBarButton Proxy;
+        Microsoft.Office.Core.CommandBarButton ShowHideButton;
+        Microsoft.Office.Core.CommandBarButton ProxyButton;
         private Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler _MyButton_Click;
 
 
@@ -39,18 +39,18 @@ namespace ZC_Word_Plugin.Classes
                 EvdezaCreatorToolBar = addToolBar();
                 signinCommandButton = AddButton(Properties.Resources.SignIn, "SignIn", EvdezaCreatorToolBar);
                 signoutCommandButton = AddButton(Properties.Resources.SignOut, "SignOut", EvdezaCreatorToolBar);
-                Show_Hide = AddButton(Properties.Resources.ShowHide, "ShowHide", EvdezaCreatorToolBar);
-                Proxy = AddButton(Properties.Resources.ProxySettings, "ProxySettings", EvdezaCreatorToolBar);
+                ShowHideButton = AddButton(Properties.Resources.ShowHide, "ShowHide", EvdezaCreatorToolBar);
+                ProxyButton = AddButton(Properties.Resources.ProxySettings, "ProxySettings", EvdezaCreatorToolBar);
                 AboutButton = AddButton(Properties.Resources.About, "About", EvdezaCreatorToolBar);
                 // AddButton gives null for a button it could not add, so each is checked first.
                 if (signinCommandButton != null)
                     signinCommandButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(signin_Click);
                 if (signoutCommandButton != null)
                     signoutCommandButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(signout_Click);
-                if (Show_Hide != null)
-                    Show_Hide.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Show_Hide_Click);
-                if (Proxy != null)
-                    Proxy.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Proxy_Click);
+                if (ShowHideButton != null)
+                    ShowHideButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Show_Hide_Click);
+                if (ProxyButton != null)
+                    ProxyButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(Proxy_Click);
                 if (AboutButton != null)
                     AboutButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(AboutButton_Click);
                 refreshToolBar();
