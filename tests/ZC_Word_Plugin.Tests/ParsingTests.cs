@@ -6,7 +6,7 @@ using ZC_Word_Plugin.Classes;
 
 namespace ZC_Word_Plugin.Tests
 {
-    /// <summary>JsonParsor's rules and Crypt's round trip, which the jobs rest on.</summary>
+    /// <summary>JsonParsor's rules and Crypt's round trip.</summary>
     public class ParsingTests
     {
         [Fact]
